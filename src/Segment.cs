@@ -1,0 +1,1090 @@
+using System;
+using System.Text;
+
+using System.Runtime.InteropServices;
+using System.IO;
+using System.Data;
+using System.Drawing;
+using System.Data.SqlClient;
+using System.Collections.Specialized;
+using System.Runtime.Serialization.Formatters.Binary;
+
+using BPM.Collections;
+using BPM.Data.Common;
+
+namespace BPM
+{
+    /// <summary>
+    /// This class is used to handle a package segment that is included in a package.
+    /// </summary>
+    public class Segment
+    {
+        private byte[]      _buffer;
+        private int         _startIndex;
+        private int         _length;
+        private int         _position;
+        private Package     _package;
+        private int         _version;
+
+
+        public Segment(Package package, byte[] buffer, int offset, int count, int version)
+        {
+            _package            = package;
+            _buffer             = buffer;
+            _position = _startIndex = offset;
+            _length             = count;
+            _version            = version;
+            _startIndex         = _position;
+        }
+
+        public int Version
+        {
+            get
+            {
+                return _version;
+            }
+        }
+
+        internal bool Peek(int bytes)
+        {
+            bool result = (_length - (_position - _startIndex)) >= bytes;
+            if( !result )
+            {
+                _position = _startIndex + _length;
+            }
+            return result;
+        }
+
+        public bool IsEOF()
+        {
+            if( (_length - (_position - _startIndex)) <= 0 )
+            {
+                return true;
+            }
+            return false;
+        }
+
+        #region Data Rendering
+
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref bool value)
+        {
+            if( !Peek(1) ) 
+            {
+                return false;
+            }
+            value = _buffer[_position++] == 0 ? false : true;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref byte value)
+        {
+            if( !Peek(1) ) 
+            {
+                return false;
+            }
+            value = _buffer[_position++];
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual unsafe bool Read(ref double value)
+        {
+            if( !Peek(8) ) 
+            {
+                return false;
+            }
+            ulong n = (uint) (_buffer[_position + 0] | (_buffer[_position + 1] << 8) | (_buffer[_position + 2] << 16) | (_buffer[_position + 3] << 24));
+            ulong n2 = (uint)(_buffer[_position + 4] | (_buffer[_position + 5] << 8) | (_buffer[_position + 6] << 16) | (_buffer[_position + 7] <<  24));
+            ulong num3 = (n2 << 32) | n;
+
+            value = *(double*)(&num3);
+            _position += 8;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual unsafe bool Read(ref float value)
+        {
+            if( !Peek(4) ) 
+            {
+                return false;
+            }
+            uint n = (uint)(_buffer[_position + 0] | (_buffer[_position + 1] << 8) | (_buffer[_position + 2] << 16) | (_buffer[_position + 3] << 24));
+            value = *(float*)(&n);
+            _position += 4;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref short value)
+        {
+            if( !Peek(2) ) 
+            {
+                return false;
+            }
+            value = (short)(_buffer[_position + 0] | (_buffer[_position + 1] << 8));
+            _position += 2;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref ushort value)
+        {
+            if( !Peek(2) )
+            {
+                return false;
+            }
+            value = (ushort)(_buffer[_position + 0] | (_buffer[_position + 1] << 8));
+            _position += 2;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref int value)
+        {
+            if( !Peek(4) ) 
+            {
+                return false;
+            }
+            value = (_buffer[_position + 0] | (_buffer[_position + 1] << 8) | (_buffer[_position + 2] << 0x10) | (_buffer[_position + 3] << 0x18));
+            _position += 4;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref uint value)
+        {
+            if( !Peek(4) ) 
+            {
+                return false;
+            }
+            value = (uint) (_buffer[_position + 0] | (_buffer[_position + 1] << 8) | (_buffer[_position + 2] << 0x10) | (_buffer[_position + 3] << 0x18));
+            _position += 4;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref long value)
+        {
+            if( !Peek(8) )
+            {
+                return false;
+            }
+            ulong n = (uint)(_buffer[_position + 0] | (_buffer[_position + 1] << 8) | (_buffer[_position + 2] << 16) | (_buffer[_position + 3] << 24));
+            ulong n2 = (uint)(_buffer[_position + 4] | (_buffer[_position + 5] << 8) | (_buffer[_position + 6] << 16) | (_buffer[_position + 7] << 24));
+            value = (long)((n2 << 32) | n);
+            _position += 8;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref ulong value)
+        {
+            if( !Peek(8) ) 
+            {
+                return false;
+            }
+            ulong n = (uint)(_buffer[_position + 0] | (_buffer[_position + 1] << 8) | (_buffer[_position + 2] << 16) | (_buffer[_position + 3] << 24));
+            ulong n2 = (uint)(_buffer[_position + 4] | (_buffer[_position + 5] << 8) | (_buffer[_position + 6] << 16) | (_buffer[_position + 7] << 24));
+            value = (n2 << 32) | n;
+            _position += 8;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref decimal value)
+        {
+            if (!Peek(16))
+            {
+                return false;
+            }
+
+            using (MemoryStream ms = new MemoryStream(_buffer, _position, 16, false))
+            {
+                BinaryReader br = new BinaryReader(ms);
+                value = br.ReadDecimal();
+                br.Close();
+            }
+
+            _position += 16;
+            return true;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref string value)
+        {
+            int num = -2;
+            Read(ref num);
+            switch (num)
+            {
+                case -2:
+                    value = null;
+                    break;
+
+                case -1:
+                    value = null;
+                    break;
+
+                case 0:
+                    value = "";
+                    break;
+
+                default:
+                    value = _package._encoding.GetString(_buffer, _position, num);
+                    _position += num;
+                    break;
+            }
+            return true;               
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref DateTime value)
+        {
+            long ticks = DateTime.MinValue.Ticks;
+            bool flag = Read(ref ticks);
+            value = new DateTime(ticks);
+            return flag;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="color">color to read</param>
+        public virtual bool Read(ref Color color)
+        {
+            int num = 0;
+            bool flag = Read(ref num);
+            color = Color.FromArgb(num);
+            return flag;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="font">font to read</param>
+        public virtual bool Read(ref Font font)
+        {
+            string str = "Tahoma";
+            float num = 8.25f;
+            int num2 = 0;
+            int num3 = 3;
+            byte num7 = 0;
+            bool bold = false;
+            bool flag1 = Read(ref str);
+            Read(ref num);
+            Read(ref num2);
+            Read(ref num3);
+            Read(ref num7);
+            Read(ref bold);
+            font = new Font(str, num, (FontStyle)num2, (GraphicsUnit)num3, num7, bold);
+            return flag1;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="point">point to read</param>
+        public virtual bool Read(ref Point point)
+        {
+            int x = 0, y = 0;
+            bool flag = Read(ref x);
+            Read(ref y);
+            point = new Point(x, y);
+            return flag;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref CodeBlock codeBlock)
+        {
+            string text1 = string.Empty;
+            bool flag = Read(ref text1);
+            if (text1 == null)
+            {
+                codeBlock = new CodeBlock();
+                return false;
+            }
+            if (codeBlock == null)
+            {
+                codeBlock = new CodeBlock();
+            }
+            if (text1.StartsWith("BpmSysCodeBlock:"))
+            {
+                int num1 = "BpmSysCodeBlock:".Length;
+                int num2 = num1 + 36;
+                if (num2 > text1.Length)
+                {
+                    codeBlock.CodeTextInner = text1;
+                    codeBlock.GUID = Guid.Empty;
+                }
+                else
+                {
+                    codeBlock.CodeTextInner = text1.Substring(num2);
+                    codeBlock.GUID = new Guid(text1.Substring(num1, 36));
+                }
+            }
+            else
+            {
+                codeBlock.CodeTextInner = text1;
+                codeBlock.GUID = Guid.Empty;
+            }
+            return flag;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref AspxBlock aspxBlock)
+        {
+            string text1 = string.Empty;
+            if (!Read(ref text1)) 
+            {
+                return false;
+            }
+            if (text1 == null)
+            {
+                aspxBlock = new AspxBlock();
+                return false;
+            }
+            if (aspxBlock == null)
+            {
+                aspxBlock = new AspxBlock();
+            }
+            if (text1.StartsWith("BpmSysAspxBlock:"))
+            {
+                int num1 = "BpmSysAspxBlock:".Length;
+                int num2 = num1 + 36;
+                if (num2 > text1.Length)
+                {
+                    aspxBlock.AspxTextInner = text1;
+                    aspxBlock.GUID = Guid.Empty;
+                }
+                else
+                {
+                    aspxBlock.AspxTextInner = text1.Substring(num2);
+                    aspxBlock.GUID = new Guid(text1.Substring(num1, 36));
+                }
+            }
+            else
+            {
+                aspxBlock.AspxTextInner = text1;
+                aspxBlock.GUID = Guid.Empty;
+            }
+            return true;          
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(ref TimeSheetDay dayInfo)
+        {
+            if (dayInfo == null)
+            {
+                dayInfo = new TimeSheetDay();
+            }
+
+            DateTime    date = dayInfo.Date;
+            ulong       data = dayInfo._data;
+
+            bool result = Read(ref date);
+            Read(ref data);
+
+            dayInfo.Date = date;
+            dayInfo._data = data;
+
+            return result;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="guid">guid to read</param>
+        public virtual bool Read(ref Guid guid)
+        {
+            string str = Guid.Empty.ToString();
+            bool result = Read(ref str);
+            guid = new Guid(str);
+            return result;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(out Stream stream)
+        {
+            int count = 0;
+            bool result = Read(ref count);
+            if (!Peek(count))
+            {
+                stream = new MemoryStream();
+                return false;
+            }
+            stream = new MemoryStream(_buffer, _position, count, false);
+            _position += count;
+            return result;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(out DataTable table)
+        {
+            Stream stream = null;
+            try
+            {
+                stream = new MemoryStream();
+                bool result = Read(out stream);
+                BinaryFormatter bf = new BinaryFormatter();
+                table = (DataTable)bf.Deserialize(stream);
+                return result;
+            }
+            finally
+            {
+                if( stream != null )
+                {
+                    stream.Dispose();
+                }
+            }
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(out byte[] buffer)
+        {
+            int num = 0;
+            bool result = Read(ref num);
+            if (!Peek(num))
+            {
+                buffer = new byte[0];
+                return false;
+            }
+            buffer = new byte[num];
+            Buffer.BlockCopy(_buffer, _position, buffer, 0, num);
+            _position += num;
+            return result;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual bool Read(out int[] values)
+        {
+            int length = 0;
+            bool result = Read(ref length);
+            if (!Peek(length << 2))
+            {
+                values = new int[0];
+                return false;
+            }
+            values = new int[length];
+            for (int i = 0; i < length; i++)
+            {
+                Read(ref values[i]);
+            }
+            return result;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual void Read(out string[] values)
+        {
+            int length = 0;
+            Read(ref length);
+            values = new string[length];
+            for (int i = 0; i < length; i++)
+            {
+                Read(ref values[i]);
+            }
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual void Read(ref BPMIntCollection values)
+        {
+            int length = 0;
+            Read(ref length);
+            for (int i = 0; i < length; i++)
+            {
+                int val = 0;
+                Read(ref val);
+                values.Add(val);
+            }
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual void Read(ref BPMPointCollection values)
+        {
+            int length = 0;
+
+            Read(ref length);
+
+            for (int i = 0; i < length; i++)
+            {
+                int x = 0;
+                int y = 0;
+
+                Read(ref x);
+                Read(ref y);
+
+                values.Add(new Point(x, y));
+            }
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual void Read(ref StringCollection values)
+        {
+            if( values == null )
+            {
+                values = new StringCollection();
+            }
+
+            int length = 0;
+            Read(ref length);
+            if( length == -1 )
+            {
+                values = null;
+                return;
+            }
+            for (int i = 0; i < length; i++)
+            {
+                string str = string.Empty;
+                Read(ref str);
+                values.Add(str);
+            }
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual void Read(ref BPMDateCollection values)
+        {
+            if( values == null )
+            {
+                values = new BPMDateCollection();
+            }
+
+            int length = 0;
+            Read(ref length);
+            if( length == -1 )
+            {
+                values = null;
+                return;
+            }
+
+            for (int i = 0; i < length; i++)
+            {
+                DateTime val = DateTime.MinValue;
+                Read(ref val);
+                values.Add(val);
+            }
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual void Read(ref BPMObjectNameCollection values)
+        {
+            if( values == null )
+            {
+                values = new BPMObjectNameCollection();
+            }
+
+            int length = 0;
+            Read(ref length);
+            if( length == -1 )
+            {
+                values = null;
+                return;
+            }
+            for (int i = 0; i < length; i++)
+            {
+                string str = string.Empty;
+                Read(ref str);
+                values.Add(str);
+            }
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual void Read(ref TypeCode value)
+        {
+            byte num = 0;
+            Read(ref num);
+            value = (TypeCode) num;
+        }
+        /// <summary>
+        /// Read the value.
+        /// </summary>
+        /// <param name="value">value to read</param>
+        public virtual void ReadObject(ref object value)
+        {
+            byte num = 0;
+            Read(ref num);
+            TypeCode code = (TypeCode) num;
+            switch (code)
+            {
+                case TypeCode.Empty:
+                {
+                    value = null;
+                    return;
+                }
+                case TypeCode.DBNull:
+                {
+                    value = DBNull.Value;
+                    return;
+                }
+                case TypeCode.Boolean:
+                {
+                    bool val = false;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.Byte:
+                {
+                    byte val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+               }
+                case TypeCode.Int16:
+                {
+                    short val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.UInt16:
+                {
+                    ushort val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.Int32:
+                {
+                    int val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.UInt32:
+                {
+                    uint val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.Int64:
+                {
+                    long val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.UInt64:
+                {
+                    ulong val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.Decimal:
+                {
+                    decimal val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.Single:
+                {
+                    float val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.Double:
+                {
+                    double val = 0;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.DateTime:
+                {
+                    DateTime val = DateTime.Now;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.String:
+                {
+                    string val = null;
+                    Read(ref val);
+                    value = val;
+                    return;
+                }
+                case TypeCode.Object:
+                {
+                    byte type = 0;
+                    Read(ref type);
+                    if (type == 240)
+                    {
+                        Guid val = Guid.Empty;
+                        Read(ref val);
+                        value = val;
+                        return;
+                    }
+                    else if (type == 241)
+                    {
+                        byte[] val;
+                        Read(out val);
+                        value = val;
+                        return;
+                    }
+                    else if (type == 128)
+                    {
+                        CodeBlock block = new CodeBlock();
+                        Read(ref block);
+                        value = block;
+                        return;
+                    }
+                    else if (type == 129)
+                    {
+                        AspxBlock aspxBlock = new AspxBlock();
+                        Read(ref aspxBlock);
+                        value = aspxBlock;
+                    }
+                    else
+                    {
+                        return;
+                    }
+                    return;
+                }
+                default:
+                {
+                    return;
+                }
+            }                       
+        }
+
+        public virtual void Read(ref ServerAbility enumValue)
+        {
+            int num = (int) enumValue;
+            Read(ref num);
+            enumValue = (ServerAbility) num;
+        }
+        public virtual void Read(ref ServerType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (ServerType)num;
+        }
+		public virtual void Read(ref AttachPermisionType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (AttachPermisionType)num;
+		}
+		public virtual void Read(ref AttachPromptType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (AttachPromptType)num;
+		}
+		public virtual void Read(ref PathSplitType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (PathSplitType)num;
+		}
+		public virtual void Read(ref TransConditionType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (TransConditionType)num;
+		}
+		public virtual void Read(ref FileTriggerType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (FileTriggerType)num;
+		}
+		public virtual void Read(ref DBADUpdateType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (DBADUpdateType)num;
+		}
+		public virtual void Read(ref NotifyType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (NotifyType)num;
+		}
+		public virtual void Read(ref ParticipantPolicyType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (ParticipantPolicyType)num;
+		}
+		public virtual void Read(ref JoinType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (JoinType)num;
+		}
+		public virtual void Read(ref FlowElementType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (FlowElementType)num;
+		}
+		public virtual void Read(ref ParticipantType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (ParticipantType)num;
+		}
+		public virtual void Read(ref StoreZoneType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (StoreZoneType)num;
+		}
+		public virtual void Read(ref BPMEncodeType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (BPMEncodeType)num;
+		}
+		public virtual void Read(ref FrequencyType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (FrequencyType)num;
+		}
+		public virtual void Read(ref DailyFrequencyType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (DailyFrequencyType)num;
+		}
+		public virtual void Read(ref MonthlyFrequencyType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (MonthlyFrequencyType)num;
+		}
+        public virtual void Read(ref OutServerElementType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (OutServerElementType)num;
+        }
+		public virtual void Read(ref Sex enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (Sex)num;
+		}
+		public virtual void Read(ref LineType enumValue)
+		{
+			int num = (int)enumValue;
+			Read(ref num);
+			enumValue = (LineType)num;
+		}
+        public virtual void Read(ref TaskState enumValue)
+        {
+            int num = (int) enumValue;
+            Read(ref num);
+            enumValue = (TaskState) num;
+        }
+        public virtual void Read(ref RuleType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (RuleType)num;
+        }
+        public virtual void Read(ref NodePermision enumValue)
+        {
+            long num = (long)enumValue;
+            Read(ref num);
+            enumValue = (NodePermision)num;
+        }
+        public virtual void Read(ref ACERoleType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (ACERoleType)num;
+        }
+        public virtual void Read(ref BPMPermision enumValue)
+        {
+            long num = (long)enumValue;
+            Read(ref num);
+            enumValue = (BPMPermision)num;
+        }
+        public virtual void Read(ref SecurityResType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (SecurityResType)num;
+        }
+        public virtual void Read(ref NotifyContentType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (NotifyContentType)num;
+        }
+        public virtual void Read(ref MessageCat enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (MessageCat)num;
+        }
+        public virtual void Read(ref EventType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (EventType)num;
+        }
+        public virtual void Read(ref ProcessEndType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (ProcessEndType)num;
+        }
+        public virtual void Read(ref AttachFileTypeControl enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (AttachFileTypeControl)num;
+        }
+        public virtual void Read(ref DeadlineType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (DeadlineType)num;
+        }
+        public virtual void Read(ref TimeoutActivityType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (TimeoutActivityType)num;
+        }
+        public virtual void Read(ref TimeoutCalendarType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (TimeoutCalendarType)num;
+        }
+        public virtual void Read(ref ReportViewType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (ReportViewType)num;
+        }
+        public virtual void Read(ref BPMCommandType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (BPMCommandType)num;
+        }
+        public virtual void Read(ref SystemLinkType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (SystemLinkType)num;
+        }
+        public virtual void Read(ref ParameterUIBindType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (ParameterUIBindType)num;
+        }
+        public virtual void Read(ref ParameterCompareType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (ParameterCompareType)num;
+        }
+        public virtual void Read(ref DataSourceCapability enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (DataSourceCapability)num;
+        }
+        public virtual void Read(ref FormDataRelationshipType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (FormDataRelationshipType)num;
+        }
+        public virtual void Read(ref OutOfOfficeState enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (OutOfOfficeState)num;
+        }
+        public virtual void Read(ref TaskRuleProcessDefineType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (TaskRuleProcessDefineType)num;
+        }
+        public virtual void Read(ref ReportLinkType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (ReportLinkType)num;
+        }
+        public virtual void Read(ref BPMLicenceType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (BPMLicenceType)num;
+        }
+        public virtual void Read(ref PostResultType enumValue)
+        {
+            int num = (int)enumValue;
+            Read(ref num);
+            enumValue = (PostResultType)num;
+        }
+        #endregion
+
+    }
+}
