@@ -369,12 +369,8 @@ namespace BPM.Resources
 			{
 				try
 				{
-					// A missing key gives string.Empty, not null. Only a failure inside the
-					// resource manager gives null here.
-					string msg = _rm.GetString(expType.ToString());
-					if (msg == null)
-						return string.Empty;
-					return msg;
+					// A missing key, or a failure inside the resource manager, gives null here.
+					return _rm.GetString(expType.ToString());
 				}
 				catch
 				{

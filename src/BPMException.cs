@@ -112,13 +112,12 @@ namespace BPM
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 foreach (CompilerError e2 in e.Errors)
                 {
-                    // The source text is taken from the first error's FileName and read as text,
-                    // not opened as a file; reading up to e2.Line leaves the line that error
-                    // points to.
-                    System.IO.StringReader sr = new System.IO.StringReader(e.Errors[0].FileName);
+                    // The source is the file that the first error's FileName names; reading up to
+                    // e2.Line leaves the line that error points to.
                     string sLine = string.Empty;
-                    for (int i = 0; i < e2.Line; i++)
-                        sLine = sr.ReadLine();
+                    using (System.IO.StreamReader sr = new System.IO.StreamReader(e.Errors[0].FileName))
+                        for (int i = 0; i < e2.Line; i++)
+                            sLine = sr.ReadLine();
                     // Strips the wrapper from a generated expression line: the 8 characters of
                     // "return (" and 2 trailing characters.
                     if (sLine.StartsWith("return ("))
@@ -180,15 +179,13 @@ namespace BPM
             {
                 int bpmExceptionType = (int)_expType;
 
-                // Types from ErrorType up map to Error and those from InformationType below
-                // WarningType map to Warning; all others, including the warning range itself, map
-                // to Information.
+                // Types from ErrorType up map to Error and those from WarningType below
+                // ErrorType map to Warning; all others map to Information.
                 if (bpmExceptionType >= (int)BPMExceptionType.ErrorType)
                 {
                     return System.Diagnostics.EventLogEntryType.Error;
                 }
-                else if ((bpmExceptionType >= (int)BPMExceptionType.InformationType)
-                    && (bpmExceptionType < (int)BPMExceptionType.WarningType))
+                else if (bpmExceptionType >= (int)BPMExceptionType.WarningType)
                 {
                     return System.Diagnostics.EventLogEntryType.Warning;
                 }
@@ -227,17 +224,13 @@ namespace BPM
             int tmpI = (int)BPMExceptionType.UserException;
             int tmpC = 0;
 
-            s.Read(out tmpI);
-            s.Read(out tmpC);
-            // With a count of 0, _params is left untouched, so it can stay null when the object is
-            // built from a package; TryGetParam would then throw.
-            if (0 != tmpC)
+            s.Read(ref tmpI);
+            s.Read(ref tmpC);
+            // A count of 0 gives an empty array, so TryGetParam and serialization never see null.
+            _params = new string[tmpC];
+            for (int i = 0; i < tmpC; i++)
             {
-                _params = new string[tmpC];
-                for (int i = 0; i < tmpC; i++)
-                {
-                    s.Read(out _params[i]);
-                }
+                s.Read(ref _params[i]);
             }
             _expType = (BPMExceptionType)tmpI;
         }

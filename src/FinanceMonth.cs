@@ -48,8 +48,8 @@ namespace BPM
         public override void Read(Package pkg)
         {
             Segment s = pkg.ReadSegment();
-            s.Read(out _monthDay);
-            s.Read(out _monthOffset);
+            s.Read(ref _monthDay);
+            s.Read(ref _monthOffset);
         }
         #endregion
     }
@@ -106,8 +106,8 @@ namespace BPM
         {
             base.Read(pkg);
             Segment s = pkg.ReadSegment();
-            s.Read(out _enabled);
-            s.Read(out _dateField);
+            s.Read(ref _enabled);
+            s.Read(ref _dateField);
         }
         #endregion
     }

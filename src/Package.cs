@@ -828,6 +828,12 @@ namespace BPM
 				case TypeCode.UInt32:
 					Write((UInt32)value);
 					break;
+				case TypeCode.Int64:
+					Write((Int64)value);
+					break;
+				case TypeCode.UInt64:
+					Write((UInt64)value);
+					break;
 				case TypeCode.Decimal:
 					Write((decimal)value);
 					break;

@@ -106,11 +106,11 @@ namespace BPM
 		public override void Read( Package pkg )
 		{
 			Segment s = pkg.ReadSegment( );
-            s.Read(out _postResultType);
-			s.Read(out _taskid);
-			s.Read(out _sn);
-			s.Read(out _key);
-            s.Read(out _customMessage);
+            s.Read(ref _postResultType);
+			s.Read(ref _taskid);
+			s.Read(ref _sn);
+			s.Read(ref _key);
+            s.Read(ref _customMessage);
             // Reads into the collection the property returns, creating it first if it is null.
             pkg.Read(Accounts);
 		}

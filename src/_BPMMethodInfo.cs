@@ -26,8 +26,8 @@ namespace BPM
         public override void Read(Package pkg)
         {
             Segment s = pkg.ReadSegment();
-            s.Read(out MethodName);
-            s.Read(out MethodDefine);
+            s.Read(ref MethodName);
+            s.Read(ref MethodDefine);
             // Reads into the existing collection; the field starts as null, so a subclass has to
             // assign it before Read or Write is called.
             pkg.Read(_params);

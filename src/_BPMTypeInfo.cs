@@ -58,8 +58,8 @@ namespace BPM
         public override void Read(Package pkg)
         {
             Segment s = pkg.ReadSegment();
-            s.Read(out _nameSpace);
-            s.Read(out _typeName);
+            s.Read(ref _nameSpace);
+            s.Read(ref _typeName);
         }
         #endregion
     };

@@ -150,10 +150,10 @@ namespace BPM
         public override void Read(Package pkg)
         {
             Segment s = pkg.ReadSegment();
-            s.Read(out _policy);
-            s.ReadObject(out _param1);
-            s.ReadObject(out _param2);
-            s.ReadObject(out _param3);
+            s.Read(ref _policy);
+            s.ReadObject(ref _param1);
+            s.ReadObject(ref _param2);
+            s.ReadObject(ref _param3);
         }
         #endregion
     };

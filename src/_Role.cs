@@ -61,8 +61,8 @@ namespace BPM
 		{
 			// Reads the segment written by Write; the field order here has to match Write exactly.
 			Segment s = pkg.ReadSegment();
-			s.Read(out _fullName);
-			s.Read(out _name);
+			s.Read(ref _fullName);
+			s.Read(ref _name);
         }
         public override string ToString()
         {
