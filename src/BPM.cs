@@ -65,10 +65,11 @@ namespace BPM
 		protected static BPMPropertyCollection _memberProperties = null;
 		public static BPMPropertyCollection UserProperties
 		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			get
 			{
-				// Built lazily on first access and then shared by all callers. The lazy build has
-				// no locking, so two threads that arrive first may each build a list.
+				// Built lazily on first access and then shared by all callers. The getter is
+				// synchronized, so no thread sees the list before it is filled.
 				if (_userProperties == null)
 				{
 					BPM.Resources.UIStrings uis = new BPM.Resources.UIStrings();
@@ -99,6 +100,7 @@ namespace BPM
 		}
 		public static BPMPropertyCollection MemberProperties
 		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			get
 			{
 				if (_memberProperties == null)

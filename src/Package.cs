@@ -816,6 +816,12 @@ namespace BPM
 				case TypeCode.Byte:
 					Write((byte)value);
 					break;
+				case TypeCode.Char:
+					Write((UInt16)(char)value);
+					break;
+				case TypeCode.SByte:
+					Write((byte)(sbyte)value);
+					break;
 				case TypeCode.Int16:
 					Write((Int16)value);
 					break;

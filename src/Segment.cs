@@ -429,7 +429,7 @@ namespace BPM
         {
             string str = Guid.Empty.ToString();
             bool result = Read(ref str);
-            guid = new Guid(str);
+            guid = str == null ? Guid.Empty : new Guid(str);
             return result;
         }
         /// <summary>
@@ -461,6 +461,7 @@ namespace BPM
                 stream = new MemoryStream();
                 bool result = Read(out stream);
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new DataTableBinder();
                 table = (DataTable)bf.Deserialize(stream);
                 return result;
             }
@@ -470,6 +471,30 @@ namespace BPM
                 {
                     stream.Dispose();
                 }
+            }
+        }
+        /// <summary>
+        /// Binds only the types that a DataTable's own serialization writes, so the bytes of a
+        /// table can build no other object.
+        /// </summary>
+        private class DataTableBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            private static readonly Type[] _types = { typeof(DataTable), typeof(SerializationFormat), typeof(MappingType),
+                typeof(DataSetDateTime), typeof(PropertyCollection), typeof(Version), typeof(System.Collections.ArrayList),
+                typeof(System.Collections.BitArray), typeof(System.Collections.Hashtable), typeof(Guid), typeof(DateTimeOffset) };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                string assembly = new System.Reflection.AssemblyName(assemblyName).Name;
+                foreach (Type type in _types)
+                {
+                    if (type.FullName == typeName && type.Assembly.GetName().Name == assembly)
+                        return type;
+                }
+                // A column's DataType is written as a Type, which this holder stands for.
+                if (typeName == "System.UnitySerializationHolder" && assembly == typeof(object).Assembly.GetName().Name)
+                    return null;
+                throw new System.Runtime.Serialization.SerializationException(typeName);
             }
         }
         /// <summary>
@@ -681,6 +706,20 @@ namespace BPM
                     value = val;
                     return;
                }
+                case TypeCode.Char:
+                {
+                    ushort val = 0;
+                    Read(ref val);
+                    value = (char)val;
+                    return;
+                }
+                case TypeCode.SByte:
+                {
+                    byte val = 0;
+                    Read(ref val);
+                    value = (sbyte)val;
+                    return;
+                }
                 case TypeCode.Int16:
                 {
                     short val = 0;

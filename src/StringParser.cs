@@ -39,7 +39,7 @@ namespace BPM
 
 					if( (!string.IsNullOrEmpty(key)) && (!string.IsNullOrEmpty(val)) )
 					{
-						kvs.Add(key, val);
+						kvs[key] = val;
 					}
 				}
 			}

@@ -1475,10 +1475,11 @@ namespace BPM
 
 			/// <summary>
 			/// The setter always wraps the text in a new CodeBlock, replacing any previous one.
+			/// With no code block yet, the getter gives empty text, as a block read back does.
 			/// </summary>
 			public string Express
 			{
-				get { return _express.CodeText ; }
+				get { return _express == null ? string.Empty : _express.CodeText ; }
 				set { _express = new CodeBlock(value, true); }
 			}
 

@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Data;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using BPM;
 using BPM.Stubs;
 using Xunit;
@@ -60,12 +64,40 @@ namespace BPM.Tests
             Assert.True(seg.IsEOF());
             seg = pkg.ReadSegment();
             seg.Read(ref text); Assert.Equal("second", text);
+
+            seg = Wire.Pack(null, 1).ReadSegment();
+            seg.Read(ref guid); Assert.Equal(Guid.Empty, guid);
+            seg.Read(ref number); Assert.Equal(1, number);
+        }
+
+        [Fact]
+        public void Tables_ReadBack_AndOtherObjectsAreRefused()
+        {
+            foreach (SerializationFormat format in new[] { SerializationFormat.Xml, SerializationFormat.Binary })
+            {
+                DataTable table = new DataTable("Tasks") { RemotingFormat = format };
+                table.Columns.Add("ID", typeof(int));
+                table.Columns.Add("Owner", typeof(string));
+                table.Columns.Add("Due", typeof(DateTimeOffset));
+                table.Rows.Add(7, "john", DateTimeOffset.Now);
+                DataTable back;
+                Wire.Pack(table).ReadSegment().Read(out back);
+                Assert.Equal("john", back.Rows[0]["Owner"]);
+            }
+
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, new List<string> { "a" });
+                stream.Position = 0;
+                DataTable back;
+                Assert.Throws<SerializationException>(() => Wire.Pack(stream).ReadSegment().Read(out back));
+            }
         }
 
         [Fact]
         public void ObjectValues_KeepTheirTypes()
         {
-            _BPMParamInfo[] infos = Array.ConvertAll(new object[] { null, DBNull.Value, 5L, 6UL, 1.5m, 2.5, (short)3, "s", Guid.Empty,
+            _BPMParamInfo[] infos = Array.ConvertAll(new object[] { null, DBNull.Value, 5L, 6UL, 'c', (sbyte)-2, 1.5m, 2.5, (short)3, "s", Guid.Empty,
                 new byte[] { 1 }, new CodeBlock("x + 1", true), new AspxBlock("a<%=b%>") }, v => new _BPMParamInfo { ValueExpress = v });
             Package pkg = Wire.Pack(infos);
             foreach (_BPMParamInfo info in infos)

@@ -74,6 +74,8 @@ namespace BPM.Tests
             Assert.Equal("The members named in column Owner of repeat table ann", p.DisplayString);
             p.SParam1 = "<%=TableName%>";
             Assert.False(p.IsValid);
+            Assert.True(p == new _Participant { ParticipantType = ParticipantType.SpecifiedUser });
+            Assert.False(p.Equals(new _Participant { ParticipantType = ParticipantType.Custom }));
         }
 
         [Fact]
