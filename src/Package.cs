@@ -868,7 +868,7 @@ namespace BPM
 					}
 					else if(value is CodeBlock)
 					{
-						Write((byte)128);
+						Write(CodeBlock.TypeCode);
 						Write(value as CodeBlock);
 					}
 					else if(value is AspxBlock)
@@ -1064,7 +1064,7 @@ namespace BPM
 			}
 			else
 			{
-				Write((int)-1);
+				Write(-1);
 			}
 		}
 
@@ -1082,7 +1082,7 @@ namespace BPM
 			}
 			else
 			{
-				Write((int)-1);
+				Write(-1);
 			}
 		}
 		#region 基本功能
@@ -1097,7 +1097,7 @@ namespace BPM
 			{
 				while(_position < length)
 				{
-					int size = ((RecvPieceSize < length - _position) ? RecvPieceSize : (int)(length - _position));
+					int size = ((RecvPieceSize < length - _position) ? RecvPieceSize : length - _position);
 					size = cn.Socket.Send(_buffer, _position, size, SocketFlags.None);
 					_position += size;
 				}
@@ -1128,7 +1128,7 @@ namespace BPM
 						Capacity = length;
 					}
 				}
-				int size = ((RecvPieceSize <= _capacity - _position) ? RecvPieceSize : (int)(_capacity - _position));
+				int size = ((RecvPieceSize <= _capacity - _position) ? RecvPieceSize : _capacity - _position);
 				int receiveRet = 0;
 				try
 				{

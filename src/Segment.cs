@@ -34,7 +34,6 @@ namespace BPM
             _position = _startIndex = offset;
             _length             = count;
             _version            = version;
-            _startIndex         = _position;
         }
 
         public int Version
@@ -104,9 +103,9 @@ namespace BPM
             }
             ulong n = (uint) (_buffer[_position + 0] | (_buffer[_position + 1] << 8) | (_buffer[_position + 2] << 16) | (_buffer[_position + 3] << 24));
             ulong n2 = (uint)(_buffer[_position + 4] | (_buffer[_position + 5] << 8) | (_buffer[_position + 6] << 16) | (_buffer[_position + 7] <<  24));
-            ulong num3 = (n2 << 32) | n;
+            ulong bits = (n2 << 32) | n;
 
-            value = *(double*)(&num3);
+            value = *(double*)(&bits);
             _position += 8;
             return true;
         }
@@ -240,9 +239,9 @@ namespace BPM
         /// <param name="value">value to read</param>
         public virtual bool Read(ref string value)
         {
-            int num = -2;
-            Read(ref num);
-            switch (num)
+            int byteLength = -2;
+            Read(ref byteLength);
+            switch (byteLength)
             {
                 case -2:
                     value = null;
@@ -257,8 +256,8 @@ namespace BPM
                     break;
 
                 default:
-                    value = _package._encoding.GetString(_buffer, _position, num);
-                    _position += num;
+                    value = _package._encoding.GetString(_buffer, _position, byteLength);
+                    _position += byteLength;
                     break;
             }
             return true;               
@@ -270,9 +269,9 @@ namespace BPM
         public virtual bool Read(ref DateTime value)
         {
             long ticks = DateTime.MinValue.Ticks;
-            bool flag = Read(ref ticks);
+            bool result = Read(ref ticks);
             value = new DateTime(ticks);
-            return flag;
+            return result;
         }
         /// <summary>
         /// Read the value.
@@ -280,10 +279,10 @@ namespace BPM
         /// <param name="color">color to read</param>
         public virtual bool Read(ref Color color)
         {
-            int num = 0;
-            bool flag = Read(ref num);
-            color = Color.FromArgb(num);
-            return flag;
+            int argb = 0;
+            bool result = Read(ref argb);
+            color = Color.FromArgb(argb);
+            return result;
         }
         /// <summary>
         /// Read the value.
@@ -291,20 +290,20 @@ namespace BPM
         /// <param name="font">font to read</param>
         public virtual bool Read(ref Font font)
         {
-            string str = "Tahoma";
-            float num = 8.25f;
-            int num2 = 0;
-            int num3 = 3;
-            byte num7 = 0;
-            bool bold = false;
-            bool flag1 = Read(ref str);
-            Read(ref num);
-            Read(ref num2);
-            Read(ref num3);
-            Read(ref num7);
-            Read(ref bold);
-            font = new Font(str, num, (FontStyle)num2, (GraphicsUnit)num3, num7, bold);
-            return flag1;
+            string familyName = "Tahoma";
+            float emSize = 8.25f;
+            int style = (int)FontStyle.Regular;
+            int unit = (int)GraphicsUnit.Point;
+            byte gdiCharSet = 0;
+            bool gdiVerticalFont = false;
+            bool result = Read(ref familyName);
+            Read(ref emSize);
+            Read(ref style);
+            Read(ref unit);
+            Read(ref gdiCharSet);
+            Read(ref gdiVerticalFont);
+            font = new Font(familyName, emSize, (FontStyle)style, (GraphicsUnit)unit, gdiCharSet, gdiVerticalFont);
+            return result;
         }
         /// <summary>
         /// Read the value.
@@ -313,10 +312,10 @@ namespace BPM
         public virtual bool Read(ref Point point)
         {
             int x = 0, y = 0;
-            bool flag = Read(ref x);
+            bool result = Read(ref x);
             Read(ref y);
             point = new Point(x, y);
-            return flag;
+            return result;
         }
         /// <summary>
         /// Read the value.
@@ -324,9 +323,9 @@ namespace BPM
         /// <param name="value">value to read</param>
         public virtual bool Read(ref CodeBlock codeBlock)
         {
-            string text1 = string.Empty;
-            bool flag = Read(ref text1);
-            if (text1 == null)
+            string text = string.Empty;
+            bool result = Read(ref text);
+            if (text == null)
             {
                 codeBlock = new CodeBlock();
                 return false;
@@ -335,27 +334,27 @@ namespace BPM
             {
                 codeBlock = new CodeBlock();
             }
-            if (text1.StartsWith("BpmSysCodeBlock:"))
+            if (text.StartsWith(Package.CodePrefix))
             {
-                int num1 = "BpmSysCodeBlock:".Length;
-                int num2 = num1 + 36;
-                if (num2 > text1.Length)
+                int guidStart = Package.CodePrefix.Length;
+                int textStart = guidStart + 36;
+                if (textStart > text.Length)
                 {
-                    codeBlock.CodeTextInner = text1;
+                    codeBlock.CodeTextInner = text;
                     codeBlock.GUID = Guid.Empty;
                 }
                 else
                 {
-                    codeBlock.CodeTextInner = text1.Substring(num2);
-                    codeBlock.GUID = new Guid(text1.Substring(num1, 36));
+                    codeBlock.CodeTextInner = text.Substring(textStart);
+                    codeBlock.GUID = new Guid(text.Substring(guidStart, 36));
                 }
             }
             else
             {
-                codeBlock.CodeTextInner = text1;
+                codeBlock.CodeTextInner = text;
                 codeBlock.GUID = Guid.Empty;
             }
-            return flag;
+            return result;
         }
         /// <summary>
         /// Read the value.
@@ -363,12 +362,12 @@ namespace BPM
         /// <param name="value">value to read</param>
         public virtual bool Read(ref AspxBlock aspxBlock)
         {
-            string text1 = string.Empty;
-            if (!Read(ref text1)) 
+            string text = string.Empty;
+            if (!Read(ref text)) 
             {
                 return false;
             }
-            if (text1 == null)
+            if (text == null)
             {
                 aspxBlock = new AspxBlock();
                 return false;
@@ -377,24 +376,24 @@ namespace BPM
             {
                 aspxBlock = new AspxBlock();
             }
-            if (text1.StartsWith("BpmSysAspxBlock:"))
+            if (text.StartsWith(Package.AspxPrefix))
             {
-                int num1 = "BpmSysAspxBlock:".Length;
-                int num2 = num1 + 36;
-                if (num2 > text1.Length)
+                int guidStart = Package.AspxPrefix.Length;
+                int textStart = guidStart + 36;
+                if (textStart > text.Length)
                 {
-                    aspxBlock.AspxTextInner = text1;
+                    aspxBlock.AspxTextInner = text;
                     aspxBlock.GUID = Guid.Empty;
                 }
                 else
                 {
-                    aspxBlock.AspxTextInner = text1.Substring(num2);
-                    aspxBlock.GUID = new Guid(text1.Substring(num1, 36));
+                    aspxBlock.AspxTextInner = text.Substring(textStart);
+                    aspxBlock.GUID = new Guid(text.Substring(guidStart, 36));
                 }
             }
             else
             {
-                aspxBlock.AspxTextInner = text1;
+                aspxBlock.AspxTextInner = text;
                 aspxBlock.GUID = Guid.Empty;
             }
             return true;          
@@ -458,7 +457,6 @@ namespace BPM
             Stream stream = null;
             try
             {
-                stream = new MemoryStream();
                 bool result = Read(out stream);
                 BinaryFormatter bf = new BinaryFormatter();
                 bf.Binder = new DataTableBinder();
@@ -503,16 +501,16 @@ namespace BPM
         /// <param name="value">value to read</param>
         public virtual bool Read(out byte[] buffer)
         {
-            int num = 0;
-            bool result = Read(ref num);
-            if (!Peek(num))
+            int count = 0;
+            bool result = Read(ref count);
+            if (!Peek(count))
             {
                 buffer = new byte[0];
                 return false;
             }
-            buffer = new byte[num];
-            Buffer.BlockCopy(_buffer, _position, buffer, 0, num);
-            _position += num;
+            buffer = new byte[count];
+            Buffer.BlockCopy(_buffer, _position, buffer, 0, count);
+            _position += count;
             return result;
         }
         /// <summary>
@@ -667,9 +665,9 @@ namespace BPM
         /// <param name="value">value to read</param>
         public virtual void Read(ref TypeCode value)
         {
-            byte num = 0;
-            Read(ref num);
-            value = (TypeCode) num;
+            byte code = 0;
+            Read(ref code);
+            value = (TypeCode) code;
         }
         /// <summary>
         /// Read the value.
@@ -677,9 +675,9 @@ namespace BPM
         /// <param name="value">value to read</param>
         public virtual void ReadObject(ref object value)
         {
-            byte num = 0;
-            Read(ref num);
-            TypeCode code = (TypeCode) num;
+            byte typeCode = 0;
+            Read(ref typeCode);
+            TypeCode code = (TypeCode) typeCode;
             switch (code)
             {
                 case TypeCode.Empty:
@@ -815,7 +813,7 @@ namespace BPM
                         value = val;
                         return;
                     }
-                    else if (type == 128)
+                    else if (type == CodeBlock.TypeCode)
                     {
                         CodeBlock block = new CodeBlock();
                         Read(ref block);
@@ -843,285 +841,285 @@ namespace BPM
 
         public virtual void Read(ref ServerAbility enumValue)
         {
-            int num = (int) enumValue;
-            Read(ref num);
-            enumValue = (ServerAbility) num;
+            int value = (int) enumValue;
+            Read(ref value);
+            enumValue = (ServerAbility) value;
         }
         public virtual void Read(ref ServerType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (ServerType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (ServerType)value;
         }
 		public virtual void Read(ref AttachPermisionType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (AttachPermisionType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (AttachPermisionType)value;
 		}
 		public virtual void Read(ref AttachPromptType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (AttachPromptType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (AttachPromptType)value;
 		}
 		public virtual void Read(ref PathSplitType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (PathSplitType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (PathSplitType)value;
 		}
 		public virtual void Read(ref TransConditionType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (TransConditionType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (TransConditionType)value;
 		}
 		public virtual void Read(ref FileTriggerType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (FileTriggerType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (FileTriggerType)value;
 		}
 		public virtual void Read(ref DBADUpdateType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (DBADUpdateType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (DBADUpdateType)value;
 		}
 		public virtual void Read(ref NotifyType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (NotifyType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (NotifyType)value;
 		}
 		public virtual void Read(ref ParticipantPolicyType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (ParticipantPolicyType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (ParticipantPolicyType)value;
 		}
 		public virtual void Read(ref JoinType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (JoinType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (JoinType)value;
 		}
 		public virtual void Read(ref FlowElementType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (FlowElementType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (FlowElementType)value;
 		}
 		public virtual void Read(ref ParticipantType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (ParticipantType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (ParticipantType)value;
 		}
 		public virtual void Read(ref StoreZoneType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (StoreZoneType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (StoreZoneType)value;
 		}
 		public virtual void Read(ref BPMEncodeType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (BPMEncodeType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (BPMEncodeType)value;
 		}
 		public virtual void Read(ref FrequencyType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (FrequencyType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (FrequencyType)value;
 		}
 		public virtual void Read(ref DailyFrequencyType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (DailyFrequencyType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (DailyFrequencyType)value;
 		}
 		public virtual void Read(ref MonthlyFrequencyType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (MonthlyFrequencyType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (MonthlyFrequencyType)value;
 		}
         public virtual void Read(ref OutServerElementType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (OutServerElementType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (OutServerElementType)value;
         }
 		public virtual void Read(ref Sex enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (Sex)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (Sex)value;
 		}
 		public virtual void Read(ref LineType enumValue)
 		{
-			int num = (int)enumValue;
-			Read(ref num);
-			enumValue = (LineType)num;
+			int value = (int)enumValue;
+			Read(ref value);
+			enumValue = (LineType)value;
 		}
         public virtual void Read(ref TaskState enumValue)
         {
-            int num = (int) enumValue;
-            Read(ref num);
-            enumValue = (TaskState) num;
+            int value = (int) enumValue;
+            Read(ref value);
+            enumValue = (TaskState) value;
         }
         public virtual void Read(ref RuleType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (RuleType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (RuleType)value;
         }
         public virtual void Read(ref NodePermision enumValue)
         {
-            long num = (long)enumValue;
-            Read(ref num);
-            enumValue = (NodePermision)num;
+            long value = (long)enumValue;
+            Read(ref value);
+            enumValue = (NodePermision)value;
         }
         public virtual void Read(ref ACERoleType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (ACERoleType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (ACERoleType)value;
         }
         public virtual void Read(ref BPMPermision enumValue)
         {
-            long num = (long)enumValue;
-            Read(ref num);
-            enumValue = (BPMPermision)num;
+            long value = (long)enumValue;
+            Read(ref value);
+            enumValue = (BPMPermision)value;
         }
         public virtual void Read(ref SecurityResType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (SecurityResType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (SecurityResType)value;
         }
         public virtual void Read(ref NotifyContentType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (NotifyContentType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (NotifyContentType)value;
         }
         public virtual void Read(ref MessageCat enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (MessageCat)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (MessageCat)value;
         }
         public virtual void Read(ref EventType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (EventType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (EventType)value;
         }
         public virtual void Read(ref ProcessEndType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (ProcessEndType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (ProcessEndType)value;
         }
         public virtual void Read(ref AttachFileTypeControl enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (AttachFileTypeControl)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (AttachFileTypeControl)value;
         }
         public virtual void Read(ref DeadlineType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (DeadlineType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (DeadlineType)value;
         }
         public virtual void Read(ref TimeoutActivityType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (TimeoutActivityType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (TimeoutActivityType)value;
         }
         public virtual void Read(ref TimeoutCalendarType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (TimeoutCalendarType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (TimeoutCalendarType)value;
         }
         public virtual void Read(ref ReportViewType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (ReportViewType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (ReportViewType)value;
         }
         public virtual void Read(ref BPMCommandType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (BPMCommandType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (BPMCommandType)value;
         }
         public virtual void Read(ref SystemLinkType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (SystemLinkType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (SystemLinkType)value;
         }
         public virtual void Read(ref ParameterUIBindType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (ParameterUIBindType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (ParameterUIBindType)value;
         }
         public virtual void Read(ref ParameterCompareType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (ParameterCompareType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (ParameterCompareType)value;
         }
         public virtual void Read(ref DataSourceCapability enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (DataSourceCapability)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (DataSourceCapability)value;
         }
         public virtual void Read(ref FormDataRelationshipType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (FormDataRelationshipType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (FormDataRelationshipType)value;
         }
         public virtual void Read(ref OutOfOfficeState enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (OutOfOfficeState)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (OutOfOfficeState)value;
         }
         public virtual void Read(ref TaskRuleProcessDefineType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (TaskRuleProcessDefineType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (TaskRuleProcessDefineType)value;
         }
         public virtual void Read(ref ReportLinkType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (ReportLinkType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (ReportLinkType)value;
         }
         public virtual void Read(ref BPMLicenceType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (BPMLicenceType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (BPMLicenceType)value;
         }
         public virtual void Read(ref PostResultType enumValue)
         {
-            int num = (int)enumValue;
-            Read(ref num);
-            enumValue = (PostResultType)num;
+            int value = (int)enumValue;
+            Read(ref value);
+            enumValue = (PostResultType)value;
         }
         #endregion
 

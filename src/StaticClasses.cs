@@ -50,7 +50,7 @@ namespace BPM
             get
             {
                 TimeSheetDay tsDay = new TimeSheetDay();
-                tsDay._data = (ulong)0;
+                tsDay._data = 0;
                 return tsDay;
             }
         }
@@ -145,7 +145,7 @@ namespace BPM
 {
     public class CodeBlock : System.MarshalByRefObject
     {
-        public const byte TypeCode = (byte)128;
+        public const byte TypeCode = 128;
 
         protected System.Reflection.Assembly _assembly;
         protected System.Reflection.MethodInfo _methodInfo;
