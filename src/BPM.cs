@@ -462,8 +462,7 @@ namespace BPM
 
 			CnnData cnnData = new CnnData();
 
-			string inString = connectionString;
-			string[] segments = inString.Split(new char[] { ';' });
+			string[] segments = connectionString.Split(new char[] { ';' });
 			foreach (string segment in segments)
 			{
 				if (!string.IsNullOrEmpty(segment))
@@ -476,7 +475,7 @@ namespace BPM
 
 					// Names are matched without regard to case or surrounding spaces. Values keep
 					// their case but are trimmed.
-					string name = nameValue[0].Trim().ToLower(); ;
+					string name = nameValue[0].Trim().ToLower();
 					string value = nameValue[1].Trim();
 					// Unknown names are ignored. If a name repeats, the last one wins.
 					if (name == "server")

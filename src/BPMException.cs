@@ -107,26 +107,26 @@ namespace BPM
             }
             else if (orgObject is CompilerResults)
             {
-                CompilerResults e = orgObject as CompilerResults;
+                CompilerResults results = orgObject as CompilerResults;
 
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
-                foreach (CompilerError e2 in e.Errors)
+                foreach (CompilerError error in results.Errors)
                 {
                     // The source is the file that the first error's FileName names; reading up to
-                    // e2.Line leaves the line that error points to.
+                    // error.Line leaves the line that error points to.
                     string sLine = string.Empty;
-                    using (System.IO.StreamReader sr = new System.IO.StreamReader(e.Errors[0].FileName))
-                        for (int i = 0; i < e2.Line; i++)
+                    using (System.IO.StreamReader sr = new System.IO.StreamReader(results.Errors[0].FileName))
+                        for (int i = 0; i < error.Line; i++)
                             sLine = sr.ReadLine();
                     // Strips the wrapper from a generated expression line: the 8 characters of
                     // "return (" and 2 trailing characters.
                     if (sLine.StartsWith("return ("))
                         sLine = sLine.Substring(8, sLine.Length - 10);
-                    sb.Append(e2.ErrorNumber);
+                    sb.Append(error.ErrorNumber);
                     sb.Append(" \"");
                     sb.Append(sLine);
                     sb.Append("\" ");
-                    sb.Append(e2.ErrorText);
+                    sb.Append(error.ErrorText);
                     sb.AppendLine();
                 }
                 return sb.ToString();
@@ -221,18 +221,18 @@ namespace BPM
         public virtual void Read(Package pkg)
         {
             Segment s = pkg.ReadSegment();
-            int tmpI = (int)BPMExceptionType.UserException;
-            int tmpC = 0;
+            int type = (int)BPMExceptionType.UserException;
+            int count = 0;
 
-            s.Read(ref tmpI);
-            s.Read(ref tmpC);
+            s.Read(ref type);
+            s.Read(ref count);
             // A count of 0 gives an empty array, so TryGetParam and serialization never see null.
-            _params = new string[tmpC];
-            for (int i = 0; i < tmpC; i++)
+            _params = new string[count];
+            for (int i = 0; i < count; i++)
             {
                 s.Read(ref _params[i]);
             }
-            _expType = (BPMExceptionType)tmpI;
+            _expType = (BPMExceptionType)type;
         }
         #endregion
 

@@ -37,21 +37,21 @@ namespace BPM
 
         public static void SplitFullName(string fullName, ref string path, ref string name)
         {
-            int number1 = fullName.LastIndexOf('\\');
-            int number2 = fullName.LastIndexOf('/');
+            int backslash = fullName.LastIndexOf('\\');
+            int slash = fullName.LastIndexOf('/');
             int sep;
 
-            if (number1 == -1)
+            if (backslash == -1)
             {
-                sep = number2;
+                sep = slash;
             }
-            else if (number2 == -1)
+            else if (slash == -1)
             {
-                sep = number1;
+                sep = backslash;
             }
             else
             {
-                sep = (number1 >= number2) ? number1 : number2;
+                sep = (backslash >= slash) ? backslash : slash;
             }
 
             if (sep == -1)

@@ -161,18 +161,18 @@ namespace BPM
         /// A null left operand is handled here, so null == null is true and null == x is false
         /// without a NullReferenceException.
         /// </summary>
-        public static bool operator ==(_OutServer col1, _OutServer col2)
+        public static bool operator ==(_OutServer left, _OutServer right)
         {
-            if (Object.ReferenceEquals(col1, null))
+            if (Object.ReferenceEquals(left, null))
             {
-                return Object.Equals(col1, col2);
+                return Object.Equals(left, right);
             }
-            return col1.Equals(col2);
+            return left.Equals(right);
         }
 
-        public static bool operator !=(_OutServer col1, _OutServer col2)
+        public static bool operator !=(_OutServer left, _OutServer right)
         {
-            return !(col1 == col2);
+            return !(left == right);
         }
 
     }

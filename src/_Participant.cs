@@ -1013,31 +1013,31 @@ namespace BPM
 							break;
 
 						case ParticipantSpecifiedType.MembersInRepeatTable:
-							System.Text.StringBuilder sb1 = new System.Text.StringBuilder();
+							System.Text.StringBuilder membersScript = new System.Text.StringBuilder();
 
-							sb1.AppendLine("MemberCollection members = new MemberCollection();");
+							membersScript.AppendLine("MemberCollection members = new MemberCollection();");
 							// SParam1 and SParam2 are concatenated inside quotes without
 							// GetExpressFormat, so they are used as literal table and column
 							// names.
-							sb1.AppendLine("foreach(FlowDataRow row in FormDataSet.Tables[\""+SParam1+"\"].Rows)");
+							membersScript.AppendLine("foreach(FlowDataRow row in FormDataSet.Tables[\""+SParam1+"\"].Rows)");
 							// Each row's cell value is converted to text and looked up as a member
 							// full name. The users variant below looks it up as an account
 							// instead.
-							sb1.AppendLine("    members.Add(Member.FromFullName(row[\""+SParam2+"\"].ToString()));");
-							sb1.AppendLine("return members;");
+							membersScript.AppendLine("    members.Add(Member.FromFullName(row[\""+SParam2+"\"].ToString()));");
+							membersScript.AppendLine("return members;");
 
-							s = sb1.ToString();
+							s = membersScript.ToString();
 							break;
 
 						case ParticipantSpecifiedType.UsersInRepeatTable:
-							System.Text.StringBuilder sb3 = new System.Text.StringBuilder();
+							System.Text.StringBuilder usersScript = new System.Text.StringBuilder();
 
-							sb3.AppendLine("MemberCollection members = new MemberCollection();");
-							sb3.AppendLine("foreach(FlowDataRow row in FormDataSet.Tables[\""+SParam1+"\"].Rows)");
-							sb3.AppendLine("    members.Add(Member.FromAccount(row[\""+SParam2+"\"].ToString()));");
-							sb3.AppendLine("return members;");
+							usersScript.AppendLine("MemberCollection members = new MemberCollection();");
+							usersScript.AppendLine("foreach(FlowDataRow row in FormDataSet.Tables[\""+SParam1+"\"].Rows)");
+							usersScript.AppendLine("    members.Add(Member.FromAccount(row[\""+SParam2+"\"].ToString()));");
+							usersScript.AppendLine("return members;");
 
-							s = sb3.ToString();
+							s = usersScript.ToString();
 							break;
 
 						case ParticipantSpecifiedType.OUNameAndLeaderTitle:
@@ -1515,23 +1515,23 @@ namespace BPM
 		}
 
 		/// <summary>
-		/// The null check on col1 avoids calling Equals on a null reference. Two nulls compare
+		/// The null check on left avoids calling Equals on a null reference. Two nulls compare
 		/// equal, and null compared with an instance is false.
 		/// </summary>
-		public static bool operator == (_Participant col1, _Participant col2)
+		public static bool operator == (_Participant left, _Participant right)
 		{
-			if( (object)col1 == null )
-				return object.Equals(col1 , col2);
+			if( (object)left == null )
+				return object.Equals(left , right);
 			else
-				return col1.Equals(col2);
+				return left.Equals(right);
 		}
 
 		/// <summary>
 		/// Defined as the negation of ==, so the two operators always agree.
 		/// </summary>
-		public static bool operator !=( _Participant col1, _Participant col2)
+		public static bool operator !=( _Participant left, _Participant right)
 		{
-			return ! ( col1 == col2 );
+			return ! ( left == right );
 		}
 	}
 }

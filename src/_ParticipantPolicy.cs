@@ -21,9 +21,9 @@ namespace BPM
         /// Defaults are true for the first parameter and an empty string for the other two, so
         /// BParam2 and BParam3 throw an invalid cast until a bool has been assigned.
         /// </summary>
-        protected object _param1 = (object)(true);
-        protected object _param2 = (object)(string.Empty);
-        protected object _param3 = (object)(string.Empty);
+        protected object _param1 = true;
+        protected object _param2 = string.Empty;
+        protected object _param3 = string.Empty;
         protected ParticipantPolicyType _policy;
         #endregion
         #region Public Properties
