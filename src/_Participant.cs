@@ -1316,11 +1316,8 @@ namespace BPM
 				// custom user
 				case ParticipantType.Custom:
 					// A Custom participant with no code block yet produces empty script text
-					// rather than failing.
-					if( _express == null )
-						s = string.Empty ;
-					else
-						s = _express.CodeText;
+					// rather than failing, as Express gives.
+					s = Express ;
 					break;
 			}
 
